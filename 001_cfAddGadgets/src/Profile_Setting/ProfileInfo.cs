@@ -1,0 +1,6 @@
+namespace Profile_Setting
+{
+    class ProfileInfo
+    {
+    }
+}
