@@ -313,6 +313,18 @@ public class CFWRP_GP_LocationReport : IDisposable
 
 
 /// <summary>
+/// 無線エアリアルSTAR用定義：デバイス種別 (CFWRP_NDS_PF_DEV.dwType)
+/// </summary>
+public static class CFWRP_LN_NETWORK_TYPE
+{
+    public const int CFWRP_NETWORK_TYPE_ETHERNET = 0;
+    public const int CFWRP_NETWORK_TYPE_BTH = 5;
+    public const int CFWRP_NETWORK_TYPE_MBN_E3372_ZTEDEVICE = 6;
+    public const int CFWRP_NETWORK_TYPE_WIMAX_CNX_S240B15i = 7;
+    public const int CFWRP_NETWORK_TYPE_MBN_E372_UES11 = 8;
+}
+
+/// <summary>
 /// 無線エアリアルSTAR用構造体：LAN
 /// </summary>
 [StructLayout(LayoutKind.Sequential)]

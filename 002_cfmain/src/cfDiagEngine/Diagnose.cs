@@ -30,6 +30,14 @@ namespace cfDiagEngine
     public class Diagnose : IDisposable
     {
         /// <summary>
+        /// Cause codes that Diag returns.
+        /// </summary>
+        public enum Kind
+        {
+            NONE = 0,
+        }
+
+        /// <summary>
         /// The [In, Out] attributes mark parameters whose contents are marshalled both into the
         /// native call and back out of it. Each entry point returns an int status.
         /// </summary>

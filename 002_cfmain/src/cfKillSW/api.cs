@@ -4,6 +4,16 @@ using System.Runtime.InteropServices;
 namespace cfKillSW
 {
     /// <summary>
+    /// Wireless communication switch status as GetWirelessSWStatus reports it.
+    /// </summary>
+    public enum wireless_statInfo
+    {
+        UNAVAILABLE = 0,
+        OFF = 1,
+        ON = 2,
+    }
+
+    /// <summary>
     /// Wraps the native switch and radio status queries. The status field always mirrors the result
     /// of the last query.
     /// </summary>

@@ -18,7 +18,7 @@ namespace cfmain
             using (cfRFCtrl.RFCtrl RF = new cfRFCtrl.RFCtrl())
             {
                 // WiFiをOFFにする(WXに対してCloseで反応が無い末ならここはいらない)
-                ret = RF.EnableWiFi(0);
+                RF.EnableWiFi(0);
 
                 // WiFiがONになるまで、５秒ごとに最大４回待つ
                 for (int waitcount = 0; waitcount < 4; waitcount++)
@@ -26,7 +26,7 @@ namespace cfmain
                     System.Threading.Thread.Sleep(5000);
 
                     // WiFiをONにする
-                    ret = RF.EnableWiFi(1);
+                    RF.EnableWiFi(1);
                     //各デバイスがON状態か調べる
                     using (cfKillSW.KillSW kill = new cfKillSW.KillSW())
                     {
