@@ -40,4 +40,16 @@ namespace cfmain.Tests
             Assert.Equal(new[] { "first plugged", "second changed" }, seen);
         }
     }
+
+    public class WorkerLanTests
+    {
+        [Fact]
+        public void CnvMacPairsLowercaseDigitsWithHyphens()
+        {
+            WorkerLan worker = new WorkerLan();
+            Assert.Equal("00-1a-2b-3c-4d-5e", worker.CnvMac("001A2B3C4D5E"));
+            Assert.Equal("ab-c", worker.CnvMac("ABC"));
+            Assert.Null(worker.CnvMac(null));
+        }
+    }
 }
