@@ -1299,6 +1299,12 @@ namespace cfmain
                     throw new Exception("CFWRP_NDS_GetProfile");
                 }
                 tmpNds_Pf.InitPF(0);
+                rc = CFWRP_NDS_GetMemCurrentProfile(tmpNds_Pf);
+                if (rc != 0)
+                {
+                    ndsDBGError(0, rc, "ndsShowPropaties", "CFWRP_NDS_GetMemCurrentProfile");
+                    throw new Exception("CFWRP_NDS_GetMemCurrentProfile");
+                }
             }
             else
             {
