@@ -6,7 +6,8 @@ namespace cfmain.Tests
 {
     /// <summary>
     /// Points the stand-ins in stubs/ and Mono's file-backed registry at this test run's own
-    /// folder. The switch and radio state file is read by the CFWRPAR_CS stand-in on every call.
+    /// folder, which goes when the tests end. The switch and radio state file is read by the
+    /// CFWRPAR_CS stand-in on every call.
     /// </summary>
     static class Native
     {
@@ -19,6 +20,7 @@ namespace cfmain.Tests
             // Mono reads this once, at the first use of Registry.LocalMachine.
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
             Environment.SetEnvironmentVariable("CFWRPAR_STUB_STATE", StateFile);
+            AppDomain.CurrentDomain.DomainUnload += delegate { Directory.Delete(Folder, true); };
         }
 
         /// <summary>Writes the simulated state (key=value lines); no lines at all leaves no state file.</summary>
