@@ -11,7 +11,7 @@ namespace cfmain.Tests
     /// </summary>
     static class Native
     {
-        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "cfmain-tests-" + Guid.NewGuid().ToString("N"));
+        static readonly string Folder = Path.Combine(Path.GetTempPath(), "cfmain-tests-" + Guid.NewGuid().ToString("N"));
         static readonly string StateFile = Path.Combine(Folder, "cfwrpar-state.txt");
 
         static Native()
