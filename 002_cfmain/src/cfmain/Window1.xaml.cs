@@ -102,9 +102,10 @@ namespace cfmain
                     si.IsEnabled = (nics[i].OperationalStatus != OperationalStatus.NotPresent);
                     si.IsWiFi = wifi.IsWiFi(nics[i].Id);
                     // Adapters the current profile does not hold keep type 0 (Ethernet).
-                    if (deviceTypes.ContainsKey(nics[i].Id.ToUpperInvariant()))
+                    object dwType = deviceTypes[nics[i].Id.ToUpperInvariant()];
+                    if (dwType != null)
                     {
-                        si.dwType = (int)deviceTypes[nics[i].Id.ToUpperInvariant()];
+                        si.dwType = (int)dwType;
                     }
                     si = si.GetDeviceInstance(si);
                     using (cfTcpip.Tcpip tcpip = new cfTcpip.Tcpip())
