@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Microsoft.Win32;
 using cfDiagEngine;
 namespace cfmain
 {
@@ -58,7 +59,27 @@ namespace cfmain
             Loaded += new RoutedEventHandler(Window1_Loaded);
             ContentRendered += new EventHandler(Window1_ContentRendered);
             KeyDown += new KeyEventHandler(Window1_KeyDown);
+            Closing += new System.ComponentModel.CancelEventHandler(Window1_Closing);
             ndsInitNLS();
+        }
+        /// <summary>
+        /// OpenCommand is reset to 0 in the current user's hive, as the radar and the profile
+        /// window do, so no radar opened later acts on a stale command.
+        /// </summary>
+        private void Window1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            try
+            {
+                string stRegKey = "SOFTWARE\\SOLVIMEX\\ConfigFree";
+                using (RegistryKey rk = Registry.CurrentUser.CreateSubKey(stRegKey))
+                {
+                    rk.SetValue("OpenCommand", 0);
+                }
+            }
+            catch (Exception err)
+            {
+                ndsDBGError(1, 0, "Window1_Closing", err.Message);
+            }
         }
         private void Window1_Loaded(object sender, RoutedEventArgs e)
         {
