@@ -123,14 +123,20 @@ namespace cfmain
 
 	/// <summary>
 	/// Star status (WiFiStar, BTStar): 0 new, 1 flying in, 2 resting on its ring, 3 changing
-	/// ring, 4 waiting to rotate, 5 flying out, 6 off screen.
+	/// ring, 4 waiting to rotate, 5 flying out, 6 off screen. The radar adds a star to its
+	/// canvas while it is new, and draws a connected star's line only once it has settled.
 	/// </summary>
 	internal enum WiStatus
 	{
+		/// <summary>No place yet: the star has just been made.</summary>
 		NONE = 0,
-		MAKE = 1,
-		ACTIVE = 2,
-		ACTIVE2 = 4,
+		/// <summary>Made by analyzeDeviceInfo on this tick, not yet on the canvas.</summary>
+		MAKE = 0,
+		/// <summary>Flying in towards its ring.</summary>
+		ACTIVE = 1,
+		/// <summary>Changing to another ring.</summary>
+		ACTIVE2 = 3,
+		/// <summary>Flown off the screen, to be taken off the canvas.</summary>
 		REMOVE = 6,
 	}
 
