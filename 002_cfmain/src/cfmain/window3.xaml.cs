@@ -436,6 +436,7 @@ namespace cfmain
             cf.ProfileChangeFinish += new EventHandler<cfEvents.cfEventArgs>(cf_ProfileChangeFinish);
             cf.SettingChange += new EventHandler<cfEvents.cfEventArgs>(cf_SettingChange);
             cf.Paint += new EventHandler<cfEvents.cfEventArgs>(cf_Paint);
+            cf.DisplayChange += new EventHandler<cfEvents.cfEventArgs>(cf_DisplayChange);
             // Fills the profile list and selection before the first repaint computes button
             // states.
             cf.OnSettingChange(null);
