@@ -18,7 +18,7 @@ namespace cfAddGadgets
     {
 
         [DllImport("shell32.dll")]
-        private static extern long ShellExecute(int hWnd, string lpOperation, string lpFile, string lpParameters, string lpDirectory, long nShowCmd);
+        private static extern IntPtr ShellExecute(IntPtr hWnd, string lpOperation, string lpFile, string lpParameters, string lpDirectory, int nShowCmd);
 
 
         [DllImport("NDSMUI.dll")]
@@ -125,6 +125,7 @@ namespace cfAddGadgets
             catch
             {
                 ndsDBGError(0, 0, "rKey.GetValue catchs exception", "cfAddGadgets.exe");
+                return;
             }
             finally
             {
@@ -149,7 +150,7 @@ namespace cfAddGadgets
                     catch
                     {
                     }
-                    stResult = ShellExecute(0, "open", stcfg_path + "addgadget.exe", " -add \"" + stcfg_path + "SrcSetting.ini\"", stcfg_path, 0);
+                    stResult = ShellExecute(IntPtr.Zero, "open", stcfg_path + "addgadget.exe", " -add \"" + stcfg_path + "SrcSetting.ini\"", stcfg_path, 0).ToInt64();
                     if (stResult < 32)
                     {
                         ndsDBGError(0, 0, "ShellExecute failed (" + stResult + ")", "cfAddGadgets.exe");
@@ -169,7 +170,7 @@ namespace cfAddGadgets
             {
                 if (CheckBox2.IsChecked == true)
                 {
-                    stResult = ShellExecute(0, "open", stcfg_path + "ConfigFree.gg", "", stcfg_path, 0);
+                    stResult = ShellExecute(IntPtr.Zero, "open", stcfg_path + "ConfigFree.gg", "", stcfg_path, 0).ToInt64();
                     if (stResult < 32)
                     {
                         ndsDBGError(0, 0, "ShellExecute failed (" + stResult + ")", "cfAddGadgets.exe");
