@@ -106,14 +106,14 @@ namespace cfDiagEngine
 		/// <summary>
 		/// Sorts in ascending order of dwPriority. On a tie, the shorter driver description comes
 		/// first: "Wi-Fi" (5) against "Ethernet" (8) gives 5 - 8 = -3. A null description counts as
-		/// length 1 on this side and 0 on the other side. Equal lengths fall back to an ordinal MAC
+		/// length 0 on either side. Equal lengths fall back to an ordinal MAC
 		/// comparison. obj must be a boxed STATUS_INFO, or the unboxing cast throws.
 		/// </summary>
 		public int CompareTo(object obj)
 		{
 			if (this.dwPriority == ((STATUS_INFO)obj).dwPriority)
 			{
-				int thisLength = 1;
+				int thisLength = 0;
 				int otherLength = 0;
 				if (this.stDriverDescription != null)
 				{

@@ -458,7 +458,7 @@ namespace cfDiagEngine
                         return 7;
                 }
 
-                if ((((string[])queryObj.Properties["IPAddress"].Value)[0].ToString()).Contains("0.0") || (((string[])queryObj.Properties["IPAddress"].Value)[0].ToString()).Contains("169.254") )
+                if ((((string[])queryObj.Properties["IPAddress"].Value)[0].ToString()) == "0.0.0.0" || (((string[])queryObj.Properties["IPAddress"].Value)[0].ToString()).StartsWith("169.254.") )
                 {
                     if (hasMAC || hasICS)
                         return 12;

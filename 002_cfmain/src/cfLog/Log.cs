@@ -35,8 +35,8 @@ namespace cfLog
         /// ignored.
         /// </summary>
         [DllImport("shell32.dll")]
-        private static extern long ShellExecute(int hWnd, String lpOperation, 
-                                                String lpFile, String lpParameters, String lpDirectory, long nShowCmd);
+        private static extern IntPtr ShellExecute(IntPtr hWnd, String lpOperation, 
+                                                String lpFile, String lpParameters, String lpDirectory, int nShowCmd);
 
         /// <summary>
         /// Fills wrpnls.stBuff with a path whose last backslash-separated segment TextLog treats as
@@ -291,7 +291,7 @@ namespace cfLog
                                                 // printed.
                                                 if (Txt == null) {
                                                     sw.WriteLine("    +- " + proto);
-                                                } else if (Txt.Substring(0, 1) == "@") {
+                                                } else if (Txt.StartsWith("@")) {
                                                     sw.WriteLine("    +- " + proto);
                                                 } else {
                                                     sw.WriteLine("    +- " + Txt);
@@ -447,7 +447,7 @@ namespace cfLog
                     }
 
                     //Notepad display
-                    ShellExecute(0, "open", "notepad.exe", TempFolder + "\\cf_log.txt", "", 1);
+                    ShellExecute(IntPtr.Zero, "open", "notepad.exe", TempFolder + "\\cf_log.txt", "", 1);
                 }
             }
         }

@@ -29,7 +29,8 @@ namespace cfTcpip
 
 		/// <summary>
 		/// Set true only in GetNicInfo, when the adapter is up and has a unicast address that
-		/// passes the length and 169.254 tests; nothing but Dispose sets it back to false.
+		/// passes the length test and is neither 169.254.x.x nor IPv6 link-local; nothing but
+		/// Dispose sets it back to false.
 		/// </summary>
 		public bool IsIpConnected;
 		public bool IsApipa;
@@ -112,7 +113,7 @@ namespace cfTcpip
 							// connectivity.
 							foreach (UnicastIPAddressInformation unicastAddress in iPProperties.UnicastAddresses)
 							{
-								if (unicastAddress.Address.ToString().Length > 7 && !unicastAddress.Address.ToString().Contains("169.254"))
+								if (unicastAddress.Address.ToString().Length > 7 && !unicastAddress.Address.ToString().StartsWith("169.254.") && !unicastAddress.Address.IsIPv6LinkLocal)
 								{
 									this.IsIpConnected = true;
 								}

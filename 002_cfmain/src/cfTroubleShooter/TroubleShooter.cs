@@ -9,7 +9,7 @@ namespace cfTroubleShooter
     public class TroubleShooter
     {
         [DllImport("shell32.dll")]
-        private static extern Int64 ShellExecute(Int32 hWnd, String lpOperation, String lpFile, String lpParameters, String lpDirectory, Int64 nShowCmd);
+        private static extern IntPtr ShellExecute(IntPtr hWnd, String lpOperation, String lpFile, String lpParameters, String lpDirectory, Int32 nShowCmd);
 
         [DllImport("CFWRPDR_CS.dll")]
         public static extern int CFWRP_DR_ExecNetworkTroubleshooter([In] String pszDeviceID);
@@ -30,7 +30,7 @@ namespace cfTroubleShooter
             }
             else
             {
-                ShellExecute(0, "open", System.Environment.GetEnvironmentVariable("windir") + "\\diagnostics\\system\\Networking\\DiagPackage.diagpkg", "", "", 1);
+                ShellExecute(IntPtr.Zero, "open", System.Environment.GetEnvironmentVariable("windir") + "\\diagnostics\\system\\Networking\\DiagPackage.diagpkg", "", "", 1);
             }
         }
     }

@@ -97,9 +97,8 @@ namespace cfWiFi
                     continue;
                 }
                 // Contains, not equality, so a partial or differently wrapped ID still matches.
-                // The description check comes first, but a subkey with a description and no
-                // instance ID would throw here.
-                if (statusInfo.stDriverDescription != null && statusInfo.stDriverDescription != "" && statusInfo.stNetCfgInstanceId.Contains(Id))
+                // A subkey with a description and no instance ID is skipped.
+                if (statusInfo.stDriverDescription != null && statusInfo.stDriverDescription != "" && statusInfo.stNetCfgInstanceId != null && statusInfo.stNetCfgInstanceId.Contains(Id))
                 {
                     try
                     {

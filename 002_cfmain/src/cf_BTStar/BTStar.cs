@@ -272,9 +272,9 @@ namespace cf_BTStar
                         }
                         else
                         {
-                            // The final step is one short of move_angle. For example, move_angle 3
-                            // advances angle by 2.
-                            star.angle += star.move_angle - 1;
+                            // The final step covers what is left of move_angle, so the star rests on
+                            // its slot.
+                            star.angle += star.move_angle;
                             star.status = 2;
                         }
                     }
@@ -288,7 +288,7 @@ namespace cf_BTStar
                         }
                         else
                         {
-                            star.angle += star.move_angle + 1;
+                            star.angle += star.move_angle;
                             star.status = 2;
                         }
                         if (star.angle < 0)
@@ -480,7 +480,7 @@ namespace cf_BTStar
                     iconName = "Scanner";
                     break;
                 case 10:    //icon_audio
-                    iconName = "HID";
+                    iconName = "Audio";
                     break;
                 case 8:     //icon_headphone
                     iconName = "Headphone";

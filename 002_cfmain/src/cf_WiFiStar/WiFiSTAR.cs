@@ -551,8 +551,10 @@ namespace cf_WiFiStar
 					AerialStar.ctrl.gps.connected = star.obj;
 				}
 				// GPS スター位置情報があって、データがありゃ変更
+				// A star that is leaving (5) or gone (6) is left to finish its exit.
 				else if (star != null
-					&& pLocationReport_array.Count > 0)
+					&& pLocationReport_array.Count > 0
+					&& star.status != 5 && star.status != 6)
 				{
 					CFWRP_GP_LocationReport info
 						= (CFWRP_GP_LocationReport)pLocationReport_array[0];
@@ -565,7 +567,11 @@ namespace cf_WiFiStar
 						+ "  N " + info.dbLatitude.ToString("0.000")
 						+ "\n" + info.dbAltitude.ToString("0.0") + " M";
 
-					setStarArray(star);
+					// Only a star resting on its ring (2 or 4) is in the ring list.
+					if (star.status == 2 || star.status == 4)
+					{
+						setStarArray(star);
+					}
 					AerialStar.ctrl.gps.connected = star.obj;
 				}
 
@@ -1352,12 +1358,16 @@ namespace cf_WiFiStar
 					// 移動量がない場合は、無視する。
 					if (star.move_angle != 0)
 					{
-						star.status = 4;
 						// Waits four ticks before starting to move. updateMovingStar counts this
 						// down and only then turns the star 4 steps per tick. Each star set moving
-						// increments AerialStar.moving, and each one that finishes decrements it.
+						// increments AerialStar.moving once, even when sorted again while still
+						// waiting or moving, and each one that finishes decrements it.
+						if (star.status != 4)
+						{
+							AerialStar.moving++;				// 移動中の装置を一つ増やす
+						}
+						star.status = 4;
 						star.count = 4;
-						AerialStar.moving++;					// 移動中の装置を一つ増やす
 					}
 
 					// ずらす
@@ -1383,9 +1393,12 @@ namespace cf_WiFiStar
 				star.move_angle = angle + mrg - star.angle;
 				if (star.move_angle != 0)
 				{
+					if (star.status != 4)
+					{
+						AerialStar.moving++;				// 移動中の装置を一つ増やす
+					}
 					star.status = 4;
 					star.count = 4;
-					AerialStar.moving++;					// 移動中の装置を一つ増やす
 				}
 
 				angle = angle + mrg;

@@ -114,6 +114,7 @@ namespace cfmain
                             }
                             catch
                             {
+                                ret = -1;
                             }	// 一覧内容の取得エラーは例外のため
 
                             if (ret != 0)

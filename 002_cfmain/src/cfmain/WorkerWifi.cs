@@ -243,12 +243,12 @@ namespace cfmain
                   {
                     // Each address overwrites the one before it, so the item ends up with the last
                     // unicast address. isIpCon is set if any address is longer than 7 characters
-                    // and is not link-local 169.254.x.x.
+                    // and is neither link-local 169.254.x.x nor IPv6 link-local.
                     foreach (System.Net.NetworkInformation.UnicastIPAddressInformation p1 in p0.UnicastAddresses)
                     {
                       pLanItem.stIpAddr = p1.Address.ToString();
                       pLanItem.stSubnet = p1.IPv4Mask.ToString();
-                      if ((pLanItem.stIpAddr.Length > 7) && (false == pLanItem.stIpAddr.Contains("169.254")))
+                      if ((pLanItem.stIpAddr.Length > 7) && (false == pLanItem.stIpAddr.StartsWith("169.254.")) && (false == p1.Address.IsIPv6LinkLocal))
                       {
                         pLanItem.isIpCon = true;
                       }
@@ -340,14 +340,14 @@ namespace cfmain
         wretc = CFWRP_NDS_GetCurrentProfileDevice(i, ndsPF_DEV);
         if (wretc != 0)
         {
-          return (wretc);
+          break;
         }
         ndsPF_DEV.InitPF_DEV((int)0);
 
         wretc = CFWRP_NDS_GetMemCurrentProfileDevice(i, ndsPF_DEV);
         if (wretc != 0)
         {
-          return (wretc);
+          break;
         }
 
         // Only non-Wi-Fi devices of type 0 are kept. The first two found fill slots 0 and 1, and
@@ -368,8 +368,8 @@ namespace cfmain
         }
       }
 
-      // Skipped on every early error return, so the native profile memory is released only after a
-      // full pass.
+      // Reached after the device loop, also when a device query failed and ended it, so the
+      // native profile memory is released; the earlier error returns skip it.
       CFWRP_NDS_GetCurrentProfileMemClear();
 
       return (wretc);
@@ -444,8 +444,9 @@ namespace cfmain
 
     private volatile bool _shouldStop;
     /// <summary>
-    /// True between a successful StartScan and the first GetScanList that succeeds; while it is
-    /// set, the loop polls every second instead of every ten.
+    /// True between a successful StartScan and the first GetScanList that succeeds or fails with
+    /// anything but E_NOT_COMPLETE; while it is set, the loop polls every second instead of every
+    /// ten.
     /// </summary>
     private volatile bool _pending;
     private volatile int _status;
@@ -549,10 +550,10 @@ namespace cfmain
                   }
                   CFWRP_WM_FreeScanList();
                 }
-              }
-              else if (wretc != E_NOT_COMPLETE)
-              {
-                _pending = false;
+                else if (wretc != E_NOT_COMPLETE)
+                {
+                  _pending = false;
+                }
               }
             }
             else

@@ -776,7 +776,7 @@ namespace cfmain {
 
 			string subkey = "SOFTWARE\\SOLVIMEX\\ConfigFree";
 			string name = "RadarTimer";
-			using (RegistryKey regkey = Registry.CurrentUser.OpenSubKey(subkey, true)) {
+			using (RegistryKey regkey = Registry.CurrentUser.CreateSubKey(subkey)) {
 				try {
 					regkey.SetValue(name, (int)tsKillTimer.TotalMinutes);
 				} catch (NullReferenceException) {
@@ -3080,10 +3080,19 @@ namespace cfmain {
 			dwExitCode = 0;
 			if (EnableWPS == (int)RETURN.TRUE)
 			{
-				prWps.StartInfo.FileName = fullPath + @"\cfwps\atheros\AtherosWps.exe";
-				prWps.StartInfo.Arguments = source.Handle.ToString();
-				prWps.StartInfo.WorkingDirectory = fullPath;
-				prWps.Start();
+				try
+				{
+					prWps.StartInfo.FileName = fullPath + @"\cfwps\atheros\AtherosWps.exe";
+					prWps.StartInfo.Arguments = source.Handle.ToString();
+					prWps.StartInfo.WorkingDirectory = fullPath;
+					prWps.Start();
+				}
+				catch (Exception)
+				{
+					bWPSfinished = true;
+					dwWPSstatus = (int)COMTOOL.RETURN.FAIL;
+					dwWPSerror = (int)COMTOOL.WPS_ERROR.NOT_FOUND2;
+				}
 			}
 			else if (EnableWPS == (int)RETURN.WCN)
 			{

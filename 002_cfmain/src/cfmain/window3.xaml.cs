@@ -874,7 +874,16 @@ namespace cfmain
             }
             else
             {
-                ndsShowPropaties(null);
+                // Reading the live settings throws on failure; this runs on the 5 s timer, so the
+                // failure is logged here instead of ending the program.
+                try
+                {
+                    ndsShowPropaties(null);
+                }
+                catch (Exception err2)
+                {
+                    ndsDBGError(0, -1, "ndsShowSelectedProfile", err2.Message);
+                }
             }
             foreach (ListBoxItem lbi in ListBox.Items)
             {
@@ -2098,10 +2107,12 @@ namespace cfmain
             Nds_PF.stPFname = PRO_TextBoxName.Text;
             Nds_PF.stComment = PRO_TextBoxComment.Text;
             Nds_PF.ISINFO_stProxyServer = PRO_TextBoxProxy.Text;
-            string[] HomePageArray = PRO_TextBoxHomepage.Text.Split("\n".ToCharArray());
+            // Trailing line breaks are dropped first: the text ends in one per line, and the
+            // terminators of the stored secondary list come back as empty lines.
+            string[] HomePageArray = PRO_TextBoxHomepage.Text.TrimEnd().Split("\n".ToCharArray());
             if (HomePageArray[0] != "" || HomePageArray[0] != null)
             {
-                Nds_PF.ISINFO_stHomePage = HomePageArray[0];
+                Nds_PF.ISINFO_stHomePage = HomePageArray[0].Trim();
             }
             string stSecondaryHomePage = null;
             // Lines after the first are joined with "&null;" after each line. Blank lines become a
@@ -2160,7 +2171,8 @@ namespace cfmain
                 Nds_PF.SECURITY_dwFileShare = 1;
             }
             // Set ConnectionEntry->Dialup
-            string selectedWAN = (string)((ComboBoxItem)ComboBox_WAN.SelectedItem).Content;
+            // An empty WAN list (no devices, or the entry count query failed) stores no entry.
+            string selectedWAN = (ComboBox_WAN.SelectedItem == null) ? null : (string)((ComboBoxItem)ComboBox_WAN.SelectedItem).Content;
             Nds_PF.DUINFO_stDefaultEntry = selectedWAN;
 
             switch (DialupComboBoxRedial.SelectedIndex)
