@@ -212,19 +212,21 @@ namespace cfDiagEngine
                             if (sc.Status == ServiceControllerStatus.Running)
                             {
                                 ObjectQuery query = new ObjectQuery("select * from Win32_Service WHERE Name='Wlansvc'");
-                                ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query);
-                                ManagementObjectCollection collection = searcher.Get();
-                                // Even when the service control manager reports the service
-                                // running, an empty WMI result is still reported as 3.
-                                if (collection.Count < 1)
-                                    return 3;
-
-                                foreach (ManagementObject queryObj in collection)
+                                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query))
+                                using (ManagementObjectCollection collection = searcher.Get())
                                 {
-                                    // StartMode holds values such as "Auto", "Manual" or
-                                    // "Disabled". Anything other than "Auto" returns 17.
-                                    if (queryObj["StartMode"].ToString() != "Auto")
-                                        return 17;
+                                    // Even when the service control manager reports the service
+                                    // running, an empty WMI result is still reported as 3.
+                                    if (collection.Count < 1)
+                                        return 3;
+
+                                    foreach (ManagementObject queryObj in collection)
+                                    {
+                                        // StartMode holds values such as "Auto", "Manual" or
+                                        // "Disabled". Anything other than "Auto" returns 17.
+                                        if (queryObj["StartMode"].ToString() != "Auto")
+                                            return 17;
+                                    }
                                 }
                             }
                             else
@@ -233,6 +235,10 @@ namespace cfDiagEngine
                         catch
                         {
                             return 3;
+                        }
+                        finally
+                        {
+                            sc.Dispose();
                         }
                         #endregion
                         #region Check HW and SW Switch
@@ -429,6 +435,10 @@ namespace cfDiagEngine
             catch (Exception e)
             {
                 return 99;
+            }
+            finally
+            {
+                sc.Dispose();
             }
             #endregion
 

@@ -143,6 +143,7 @@ namespace cfLog
                         // once the child fills the redirected pipe.
                         String _results = _p.StandardOutput.ReadToEnd();//の結果を文字列で取得
                         _p.WaitForExit();// 終了するまで待つ
+                        _p.Close();
                         sw.WriteLine("ipconfig /all");
                         int encode_to, encode_from;
                         // The lowercased language segment chooses between three paths: recode
@@ -205,6 +206,7 @@ namespace cfLog
                         _p = Process.Start(_psi);
                         _results = _p.StandardOutput.ReadToEnd();
                         _p.WaitForExit();
+                        _p.Close();
                         sw.WriteLine("route print\r\n");
                         try {
                             switch(language) {

@@ -1,8 +1,8 @@
 /*
  * Switches the Wi-Fi, 3G and WiMAX radios on or off through a vendor library. Each call loads the
  * library and looks up one named export. It wraps the export in a delegate that takes an int and
- * returns bool, calls it, then unloads the library again. No state is kept between calls, so the
- * methods can be called in any order.
+ * returns bool, calls it, then unloads the library again, also when a step fails. No state is
+ * kept between calls, so the methods can be called in any order.
  */
 using System;
 using System.Windows.Automation;
@@ -39,9 +39,10 @@ namespace cfRFCtrl
 		/// </summary>
 		public void EnableWiFi(int arg)
 		{
+			IntPtr intPtr = IntPtr.Zero;
 			try
 			{
-				IntPtr intPtr = RFCtrl.LoadLibrary("FnF8Dll.dll");
+				intPtr = RFCtrl.LoadLibrary("FnF8Dll.dll");
 				IntPtr procAddress = RFCtrl.GetProcAddress(intPtr, "EnableWifi");
 				RFCtrl.EnableWifiDelegate enableWifiDelegate = (RFCtrl.EnableWifiDelegate)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(RFCtrl.EnableWifiDelegate));
 				if (arg == 0)
@@ -52,10 +53,13 @@ namespace cfRFCtrl
 				{
 					enableWifiDelegate(1);
 				}
-				RFCtrl.FreeLibrary(intPtr);
 			}
 			catch (Exception)
 			{
+			}
+			finally
+			{
+				RFCtrl.FreeLibrary(intPtr);
 			}
 		}
 
@@ -64,9 +68,10 @@ namespace cfRFCtrl
 		/// </summary>
 		public void Enable3G(int arg)
 		{
+			IntPtr intPtr = IntPtr.Zero;
 			try
 			{
-				IntPtr intPtr = RFCtrl.LoadLibrary("FnF8Dll.dll");
+				intPtr = RFCtrl.LoadLibrary("FnF8Dll.dll");
 				IntPtr procAddress = RFCtrl.GetProcAddress(intPtr, "Enable3G");
 				RFCtrl.EnableWifiDelegate enableWifiDelegate = (RFCtrl.EnableWifiDelegate)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(RFCtrl.EnableWifiDelegate));
 				if (arg == 0)
@@ -77,10 +82,13 @@ namespace cfRFCtrl
 				{
 					enableWifiDelegate(1);
 				}
-				RFCtrl.FreeLibrary(intPtr);
 			}
 			catch (Exception)
 			{
+			}
+			finally
+			{
+				RFCtrl.FreeLibrary(intPtr);
 			}
 		}
 
@@ -89,9 +97,10 @@ namespace cfRFCtrl
 		/// </summary>
 		public void EnableWiMAX(int arg)
 		{
+			IntPtr intPtr = IntPtr.Zero;
 			try
 			{
-				IntPtr intPtr = RFCtrl.LoadLibrary("FnF8Dll.dll");
+				intPtr = RFCtrl.LoadLibrary("FnF8Dll.dll");
 				IntPtr procAddress = RFCtrl.GetProcAddress(intPtr, "EnableWimax");
 				RFCtrl.EnableWifiDelegate enableWifiDelegate = (RFCtrl.EnableWifiDelegate)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(RFCtrl.EnableWifiDelegate));
 				if (arg == 0)
@@ -102,10 +111,13 @@ namespace cfRFCtrl
 				{
 					enableWifiDelegate(1);
 				}
-				RFCtrl.FreeLibrary(intPtr);
 			}
 			catch (Exception)
 			{
+			}
+			finally
+			{
+				RFCtrl.FreeLibrary(intPtr);
 			}
 		}
 

@@ -74,6 +74,7 @@ namespace cfmain
 					// Reading Handle throws if this process cannot open the helper process, and
 					// that failure ends the launch with a warning.
 					IntPtr h = proc.Handle;
+					proc.Close();
 				}
 				catch( Exception e ) {
 

@@ -2120,7 +2120,7 @@ namespace cfmain {
 					wi.obj_sub.PreviewMouseLeftButtonUp -= new MouseButtonEventHandler(obj_sub_MouseLeftButtonUp);
 					wi.obj.MouseEnter -= new MouseEventHandler(obj_MouseEnter);
 					wi.obj.MouseLeave -= new MouseEventHandler(obj_MouseLeave);
-					wi.obj.PreviewMouseLeftButtonDown -= new MouseButtonEventHandler(obj_MouseLeftButtonUp);
+					wi.obj.PreviewMouseLeftButtonUp -= new MouseButtonEventHandler(obj_MouseLeftButtonUp);
 					wi.obj.MouseDoubleClick -= new MouseButtonEventHandler(obj_MouseDoubleClick);
 					if ( wi.devType == (int)DEVICE_TYPE.WIFI ) {
 						wi.obj.ContextMenu.Opened -= new RoutedEventHandler(conMenu_Opened);
@@ -2229,7 +2229,7 @@ namespace cfmain {
 				wi.obj_sub.PreviewMouseLeftButtonUp -= new MouseButtonEventHandler(obj_sub_MouseLeftButtonUp);
 				wi.obj.MouseEnter -= new MouseEventHandler(obj_MouseEnter);
 				wi.obj.MouseLeave -= new MouseEventHandler(obj_MouseLeave);
-				wi.obj.PreviewMouseLeftButtonDown -= new MouseButtonEventHandler( obj_MouseLeftButtonUp);
+				wi.obj.PreviewMouseLeftButtonUp -= new MouseButtonEventHandler( obj_MouseLeftButtonUp);
 				wi.obj.MouseDoubleClick -= new MouseButtonEventHandler(obj_MouseDoubleClick);
 				if ( wi.devType == (int)DEVICE_TYPE.WIFI ) {
 					wi.obj.ContextMenu.Opened -= new RoutedEventHandler(conMenu_Opened);
@@ -3072,6 +3072,8 @@ namespace cfmain {
 			WPS_Retry.Visibility = System.Windows.Visibility.Hidden;
 
 			HwndSource source = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
+			// Removed first so each press leaves WndProc hooked once.
+			source.RemoveHook(new HwndSourceHook(this.WndProc));
 			source.AddHook(new HwndSourceHook(this.WndProc));
 
 			string fullPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles) + "\\SOLVIMEX\\ConfigFree";
@@ -3316,6 +3318,7 @@ namespace cfmain {
 					{
 						dwExitCode = prWps.ExitCode;
 						HwndSource source = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
+						source.RemoveHook(new HwndSourceHook(this.WndProc));
 						source.AddHook(new HwndSourceHook(this.WndProc));
 						if (EnableWPS == (int)RETURN.TRUE || EnableWPS == (int)RETURN.WCN)
 						{
@@ -3536,6 +3539,7 @@ namespace cfmain {
 					{
 					}
 					HwndSource source = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
+					source.RemoveHook(new HwndSourceHook(this.WndProc));
 					source.AddHook(new HwndSourceHook(this.WndProc));
 					PostMessage(source.Handle, 3025, (int)COMTOOL.State.FINISHED, (int)COMTOOL.WPS_ERROR.CANCEL);
 				}
@@ -3553,6 +3557,7 @@ namespace cfmain {
 				{
 				}
 				HwndSource source = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
+				source.RemoveHook(new HwndSourceHook(this.WndProc));
 				source.AddHook(new HwndSourceHook(this.WndProc));
 				PostMessage(source.Handle, 3025, (int)COMTOOL.State.FINISHED, (int)COMTOOL.WPS_ERROR.NOT_FOUND2);
 			}
@@ -3831,8 +3836,13 @@ namespace cfmain {
 					if (dot11.WlanEnumInterfaces(clientHandle, IntPtr.Zero, ref pInterfaceList) == ERROR_SUCCESS)
 					{
 						dot11.WLAN_INTERFACE_INFO_LIST interfacesList = new dot11.WLAN_INTERFACE_INFO_LIST(pInterfaceList);
-						InterfaceGuid = interfacesList.InterfaceInfo[0].InterfaceGuid;
-						dot11.WlanScan(clientHandle, ref InterfaceGuid, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
+						// With no wireless interface nothing is scanned, and the list and handle
+						// are still freed.
+						if (interfacesList.dwNumberOfItems > 0)
+						{
+							InterfaceGuid = interfacesList.InterfaceInfo[0].InterfaceGuid;
+							dot11.WlanScan(clientHandle, ref InterfaceGuid, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
+						}
 
 						if (pInterfaceList != IntPtr.Zero)
 						{
@@ -3862,12 +3872,16 @@ namespace cfmain {
 					if( dot11.WlanEnumInterfaces(clientHandle, IntPtr.Zero, ref pInterfaceList) == ERROR_SUCCESS ) {
 						dot11.WLAN_INTERFACE_INFO_LIST interfacesList = new dot11.WLAN_INTERFACE_INFO_LIST(pInterfaceList);
 						IntPtr pAvailableNetworkList = IntPtr.Zero;
-						InterfaceGuid = interfacesList.InterfaceInfo[0].InterfaceGuid;
-						if( dot11.WlanGetAvailableNetworkList(clientHandle, InterfaceGuid, 0, IntPtr.Zero, out pAvailableNetworkList) == ERROR_SUCCESS ) {
-							dot11.WLAN_AVAILABLE_NETWORK_LIST availableNetworkList = new dot11.WLAN_AVAILABLE_NETWORK_LIST(pAvailableNetworkList);
-							availNetworkDotNetStruct = availableNetworkList;
+						// With no wireless interface the list stays empty, and the interface list
+						// and handle are still freed.
+						if( interfacesList.dwNumberOfItems > 0 ) {
+							InterfaceGuid = interfacesList.InterfaceInfo[0].InterfaceGuid;
+							if( dot11.WlanGetAvailableNetworkList(clientHandle, InterfaceGuid, 0, IntPtr.Zero, out pAvailableNetworkList) == ERROR_SUCCESS ) {
+								dot11.WLAN_AVAILABLE_NETWORK_LIST availableNetworkList = new dot11.WLAN_AVAILABLE_NETWORK_LIST(pAvailableNetworkList);
+								availNetworkDotNetStruct = availableNetworkList;
 
-							dot11.WlanFreeMemory(pAvailableNetworkList);
+								dot11.WlanFreeMemory(pAvailableNetworkList);
+							}
 						}
 						if( pInterfaceList != IntPtr.Zero ) {
 							dot11.WlanFreeMemory(pInterfaceList);
@@ -4133,7 +4147,7 @@ namespace cfmain {
 			string InstallDir = null;
 			try
 			{
-				RegistryKey regkey2 = Registry.LocalMachine.OpenSubKey(subkey, true);
+				RegistryKey regkey2 = Registry.LocalMachine.OpenSubKey(subkey, false);
 				InstallDir = (string)regkey2.GetValue("InstallDir");
 				regkey2.Close();
 				regkey2 = null;

@@ -233,9 +233,9 @@ namespace cfmain
         /// </summary>
         protected override void OnSourceInitialized(EventArgs e)
         {
+            base.OnSourceInitialized(e);
             if (Environment.OSVersion.Version.Major > 5)
             {
-                base.OnSourceInitialized(e);
                 cfGlassHelper.GlassHelper.ExtendGlassFrame(this, new Thickness(-1));
             }
         }
@@ -540,7 +540,8 @@ namespace cfmain
             }
         }
         /// <summary>
-        /// A program path containing % is rejected and Apply stays disabled until it is removed.
+        /// A program path containing % is rejected and Apply stays disabled until it is removed;
+        /// a name error keeps Apply disabled too.
         /// </summary>
         private void PRO_TextExec_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -555,12 +556,13 @@ namespace cfmain
             else
             {
                 PRO_LabelExec2.Content = null;
-                ButtonApply.IsEnabled = true;
+                ButtonApply.IsEnabled = (PRO_LabelNameError.Content == null);
             }
         }
         /// <summary>
         /// Rejects the ASCII characters % \ " &amp; ' and their full-width forms ％ ￥ ＆. Only the
-        /// first character found is reported, checked in this order.
+        /// first character found is reported, checked in this order. A program path error keeps
+        /// Apply disabled.
         /// </summary>
         private void PRO_TextBoxName_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -631,7 +633,7 @@ namespace cfmain
             else
             {
                 PRO_LabelNameError.Content = null;
-                ButtonApply.IsEnabled = true;
+                ButtonApply.IsEnabled = (PRO_LabelExec2.Content == null);
             }
         }
         /// <summary>
@@ -1178,8 +1180,7 @@ namespace cfmain
         }
         /// <summary>
         /// The selection handler is detached during the rebuild so Clear and Add do not trigger
-        /// profile loads. It is re-attached at the end, but an early return on failure skips the
-        /// re-attach.
+        /// profile loads. It is re-attached at the end, and before the early return on failure.
         /// </summary>
         private void ndsShowProfiles()
         {
@@ -1193,6 +1194,7 @@ namespace cfmain
             if (rc != 0)
             {
                 ndsDBGError(1, rc, "ndsShowProfiles", "CFWRP_NDS_GetEnumPFnameEx");
+                ListBox.SelectionChanged += new SelectionChangedEventHandler(ListBox_SelectionChanged);
                 return;
             }
             int dwNumber = PF_NAME.dwNumber;
@@ -1574,6 +1576,13 @@ namespace cfmain
                 int conntype = 0;    // Dial-up
                 pBuf = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(1024);
                 rc = CFWRP_GetConnEntryAt(j, conntype, pBuf, 1024);
+                // A failing index ends the loop before its buffer, which holds no name, is read.
+                if (rc != 0)
+                {
+                    System.Runtime.InteropServices.Marshal.FreeCoTaskMem(pBuf);
+                    ndsDBGError(0, rc, "ndsGetConnEntry", "CFWRP_GetConnEntryAt");
+                    break;
+                }
                 stBuf = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(pBuf);
                 System.Runtime.InteropServices.Marshal.FreeCoTaskMem(pBuf);
                 ComboBoxItem cbi = new ComboBoxItem();
@@ -1584,13 +1593,6 @@ namespace cfmain
                     selectedWAN = (string)cbi.Content;
                 }
                 ComboBox_WAN.Items.Add(cbi);
-                // The entry is added before the return code is checked, so a failing index still
-                // shows an item before the loop stops.
-                if (rc != 0)
-                {
-                    ndsDBGError(0, rc, "ndsGetConnEntry", "CFWRP_GetConnEntryAt");
-                    break;
-                }
             }
             if (selectedWAN != null)
             {
@@ -1698,7 +1700,7 @@ namespace cfmain
             if (rc != 0)
             {
                 ndsDBGError(0, rc, "ndsAddOK", "CFWRP_NDS_GetProfileMemClear");
-                return;
+                goto EndAdd;
             }
             // Profile Name Check
             CFWRP_NDS_PF nds_PF = new CFWRP_NDS_PF();
@@ -1707,14 +1709,14 @@ namespace cfmain
             if (rc != 0)
             {
                 ndsDBGError(0, rc, "ndsAddOK", "CFWRP_NDS_GetProfile");
-                return;
+                goto EndAdd;
             }
             nds_PF.InitPF(1);
             rc = CFWRP_NDS_GetMemProfile(nds_PF);
             if (rc != 0)
             {
                 ndsDBGError(0, rc, "ndsAddOK", "CFWRP_NDS_GetMemProfile");
-                return;
+                goto EndAdd;
             }
             int tmpFlag = 0;
             if (CheckBox_ASwitch1.IsChecked == true)
@@ -1730,10 +1732,12 @@ namespace cfmain
             if (rc != 0)
             {
                 ndsDBGError(1, 0, "ApplyProfile", "CFWRP_NDS_ModifyProfile");
-                return;
+                goto EndAdd;
             }
             // For Updating ListBox
             SelectedProfile = stTargetName;     // Focus after Refresh
+        // A failed read or modify also closes the dialog and restores the window.
+        EndAdd:
             Storyboard sb = (Storyboard)this.FindResource("MyDialogHide");
             sb.Begin(this);
             cf.OnSettingChange(null);
@@ -2287,11 +2291,11 @@ namespace cfmain
                             TabItem tab = (TabItem)DE.Value;
                             tab.Header = ms.LoadString((string)DE.Key);
                             break;
-                        // The title includes Guide_Label1's text, so it depends on that label
-                        // having been set earlier in the same loop.
+                        // The title includes Guide_Label1's text, loaded here by its own key
+                        // because the Hashtable's order is not the order of the entries.
                         case "cfmain.Window3":
                             Title = ms.LoadString((string)DE.Key)
-                                + " (" + Guide_Label1.Content + ")";
+                                + " (" + ms.LoadString("IDS_CFMAIN_PAGE_PROFILE_TITLE") + ")";
                             break;
                     }
                 }
