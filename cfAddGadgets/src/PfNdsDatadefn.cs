@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 public class CFWRP_NDS_PF
 {
     public String stPFname;
-    public int dWPSname;
+    public int dwPFname;
     public String stComment;
     public int dwComment;
     public String stCaptureDate;
@@ -109,7 +109,7 @@ public class CFWRP_NDS_PF
 
     public CFWRP_NDS_PF()
     {
-        this.stPFname = null;  this.dWPSname = 0;
+        this.stPFname = null;  this.dwPFname = 0;
         this.stComment = null;  this.dwComment = 0;
         this.stCaptureDate = null;  this.dwCaptureDate = 0;
         this.stRunApp = null;  this.dwRunApp = 0;
@@ -178,19 +178,19 @@ public class CFWRP_NDS_PF
         if (type == 0)
         {
             if (null == this.stPFname ||
-                this.stPFname.Length < this.dWPSname)
+                this.stPFname.Length < this.dwPFname)
             {
-                this.stPFname = new String('\0', this.dWPSname + 1);
+                this.stPFname = new String('\0', this.dwPFname + 1);
             }
         }
         else if(null != this.stPFname && 0 < this.stPFname.Length)
         {
-            this.dWPSname = this.stPFname.Length;
+            this.dwPFname = this.stPFname.Length;
         }
         else
         {
             this.stPFname = "";
-            this.dWPSname = 0;
+            this.dwPFname = 0;
         }
 
         if (null == this.stComment ||
