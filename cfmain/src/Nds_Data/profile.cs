@@ -36,7 +36,7 @@ public class CFWRP_NDS_PF
     /// Each string field is paired with an int length field. InitPF relies on these pairs to size
     /// its buffers.
     /// </summary>
-    public int dWPSname = 0;            // PF name length
+    public int dwPFname = 0;            // PF name length
 
     public string stComment;            // comments;
     public int dwComment = 0;           // comments length
@@ -167,7 +167,7 @@ public class CFWRP_NDS_PF
     public CFWRP_NDS_PF()
     {
         stPFname = null;
-        dWPSname = 0;
+        dwPFname = 0;
 
         stComment = null;
         dwComment = 0;
@@ -304,37 +304,37 @@ public class CFWRP_NDS_PF
 
     /// <summary>
     /// Fills the string fields with runs of '\0' sized from the paired length fields, so each can
-    /// serve as a buffer that the callee writes into. When type is 0, dWPSname is taken as given
-    /// and the name becomes a blank buffer. Any other type keeps the name text and sets dWPSname
+    /// serve as a buffer that the callee writes into. When type is 0, dwPFname is taken as given
+    /// and the name becomes a blank buffer. Any other type keeps the name text and sets dwPFname
     /// from its length.
     /// </summary>
     public void InitPF(int type)
     {
 
-        // With type 0, an existing name that is already at least dWPSname characters long is left
+        // With type 0, an existing name that is already at least dwPFname characters long is left
         // as it is. Only a null or shorter name is replaced.
         if(type == 0)
         {
-            if (stPFname == null || stPFname.Length < dWPSname)
+            if (stPFname == null || stPFname.Length < dwPFname)
             {
-                // The extra character leaves room for a terminator. For example, dWPSname = 10
+                // The extra character leaves room for a terminator. For example, dwPFname = 10
                 // gives a string of 11 '\0' characters.
-                stPFname = new string('\0', dWPSname + 1);
+                stPFname = new string('\0', dwPFname + 1);
             }
         }
         else
         {
             // Here the name text is kept, and its length becomes the authority. "Office" sets
-            // dWPSname to 6.
+            // dwPFname to 6.
             if (stPFname != null && stPFname.Length > 0)
             {
-                dWPSname = stPFname.Length;
+                dwPFname = stPFname.Length;
             }
             else
             {
                 // A null or empty name ends up as an empty string with length 0, never null.
                 stPFname = "";
-                dWPSname = 0;
+                dwPFname = 0;
             }
         }
 
