@@ -670,7 +670,7 @@ namespace cfDiagEngine
                          // test passes for every entry. Hashtable enumeration order is
                          // unspecified, so when there are several adapters it is not fixed which
                          // one is examined first.
-                         if (hde.Value.ToString().CompareTo((string)null) != 0)
+                         if (hde.Value.ToString().CompareTo(null) != 0)
                          {
                             switch (hde.Value.ToString())
 

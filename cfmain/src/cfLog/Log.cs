@@ -53,7 +53,7 @@ namespace cfLog
         public void TextLog(DIAG_PC dp)
         {
             // Both cf_log.txt and the scratch file cf_log.tmp sit in this folder.
-            string TempFolder = (string)Environment.GetEnvironmentVariable("TEMP");
+            string TempFolder = Environment.GetEnvironmentVariable("TEMP");
             using (StreamWriter sw = new StreamWriter(TempFolder + "\\cf_log.txt")) {
                 string[] separator = { "\\" };
                 using (MuiString mui = new MuiString()) {
@@ -132,7 +132,7 @@ namespace cfLog
                         // The same start info serves both commands, and only Arguments changes
                         // before the second Process.Start.
                         ProcessStartInfo _psi = new ProcessStartInfo();
-                        _psi.FileName = (string)Environment.GetEnvironmentVariable("ComSpec");//cmd.exeのパス
+                        _psi.FileName = Environment.GetEnvironmentVariable("ComSpec");//cmd.exeのパス
                         _psi.RedirectStandardInput = false;//は標準入力のリダイレクトはしない
                         _psi.RedirectStandardOutput = true;//は結果をProcessクラスを使って読み込む
                         _psi.UseShellExecute = false;//はシェル機能を使わずに、cmd.exeを直接起動する
@@ -429,7 +429,7 @@ namespace cfLog
                             // Diag's result is compared as an int with Diagnose.Kind.NONE. Any
                             // other value goes to Problem, whose stTitle becomes the diagnosis
                             // text.
-                            int problem = (int)diag.Diag(t);
+                            int problem = diag.Diag(t);
 
                             sw.WriteLine(t.stDriverDescription);
                             if (problem == (int)Diagnose.Kind.NONE) {

@@ -155,7 +155,7 @@ namespace cfTcpip
 						{
 							// Speed is read only while the adapter is up; when it is down,
 							// LinkSpeed keeps its last value and no speed line is added.
-							this.LinkSpeed = (long)Tcpip.GetLinkSpeedEx(networkInterface.Id);
+							this.LinkSpeed = Tcpip.GetLinkSpeedEx(networkInterface.Id);
 							this.stLine1 = this.stLine1 + nicInfoMuiString.LoadString("IDS_DOCTOR_LINK_SPEED") + " " + this.ToKMGT2(this.LinkSpeed) + "bps\n";
 						}
 						if (networkInterface.Supports(NetworkInterfaceComponent.IPv4))

@@ -62,7 +62,7 @@ namespace cfmain
 				}
 				finally {
 					if (ms != null)
-						((IDisposable)ms).Dispose();
+						ms.Dispose();
 				}
 				Environment.Exit(0);
 			}
@@ -84,7 +84,7 @@ namespace cfmain
 					}
 					finally {
 						if (ms != null)
-							((IDisposable)ms).Dispose();
+							ms.Dispose();
 					}
 					Environment.Exit(0);
 				}
@@ -101,7 +101,7 @@ namespace cfmain
 				}
 				finally {
 					if (ms != null)
-						((IDisposable)ms).Dispose();
+						ms.Dispose();
 				}
 				Environment.Exit(0);
 			}

@@ -94,7 +94,7 @@ namespace cfmain
                   // Buffers are allocated from the sizes that the first call filled in, and only
                   // then does the second call copy the data into them; reversing the order would
                   // leave nothing to copy into.
-                  pWiFiAvailableItem.InitAllocData((int)0);
+                  pWiFiAvailableItem.InitAllocData(0);
                   wretc = CFWRP_WI_GetMemAvailableListItem(i, cf_AerialStar.AerialStar.ctrl.wifi.deviceId, pWiFiAvailableItem);
                   if (wretc != 0)
                   {
@@ -326,7 +326,7 @@ namespace cfmain
 
       // Same two-step pattern as the Wi-Fi list: size first, then allocate, then copy the
       // contents.
-      ndsPF.InitPF((int)0);
+      ndsPF.InitPF(0);
       wretc = CFWRP_NDS_GetMemCurrentProfile(ndsPF);
       if (wretc != 0)
       {
@@ -342,7 +342,7 @@ namespace cfmain
         {
           break;
         }
-        ndsPF_DEV.InitPF_DEV((int)0);
+        ndsPF_DEV.InitPF_DEV(0);
 
         wretc = CFWRP_NDS_GetMemCurrentProfileDevice(i, ndsPF_DEV);
         if (wretc != 0)
@@ -526,7 +526,7 @@ namespace cfmain
                       pScanItem = null;
                       break;
                     }
-                    pScanItem.InitAllocData((int)0);
+                    pScanItem.InitAllocData(0);
                     wretc = CFWRP_WM_GetMemScanListItem(i, pScanItem);
                     if (wretc != 0)
                     {
@@ -629,7 +629,7 @@ namespace cfmain
     {
       ArrayList ArrayList = ArrayList.Synchronized(cf_WiFiStar.WiFiStar.pProviderList_array);
       MbnApi.MbnInterfaceManager CoIntMgr = new MbnApi.MbnInterfaceManagerClass();
-      MbnApi.IMbnInterfaceManager pMgr = (MbnApi.IMbnInterfaceManager)CoIntMgr;
+      MbnApi.IMbnInterfaceManager pMgr = CoIntMgr;
       MbnApi.IMbnInterface pIface;
       MbnApi.IMbnConnection pCon;
       MbnApi.IMbnSignal pSignal;
@@ -817,7 +817,7 @@ namespace cfmain
 
             pProviderItem.stInterfaceId    = cf_AerialStar.AerialStar.ctrl.mbn.deviceId[1];
             pProviderItem.stProviderName   = cf_AerialStar.AerialStar.ctrl.mbn.description[1];
-            pProviderItem.dwSignalStrength = strength2level((uint)1);
+            pProviderItem.dwSignalStrength = strength2level(1);
             if (isLinkup(cf_AerialStar.AerialStar.ctrl.mbn.description[1]) == true)
             {
               pProviderItem.dwConnectionState = 1;

@@ -731,7 +731,7 @@ namespace cfmain {
 				}
 			} finally
 			{
-				((IDisposable)wrpStatus).Dispose();
+				wrpStatus.Dispose();
 			}
 
 			if (dtSWTimer == null) {
@@ -1589,7 +1589,7 @@ namespace cfmain {
 				}
 			} finally
 			{
-				((IDisposable)wrpStatus).Dispose();
+				wrpStatus.Dispose();
 			}
 			
 			CFWRP_AR_Status wrpStatus2 = new CFWRP_AR_Status();
@@ -1603,7 +1603,7 @@ namespace cfmain {
 				}
 			} finally
 			{
-				((IDisposable)wrpStatus2).Dispose();
+				wrpStatus2.Dispose();
 			}
 
 			Storyboard storyboard = new Storyboard();

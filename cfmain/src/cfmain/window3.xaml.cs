@@ -1463,8 +1463,8 @@ namespace cfmain
                 tmpFlag = tmpNds_Pf.dwAutoswitchFlag;
                 // Bit 1 is the LAN/WLAN autoswitch and bit 2 is the WLAN/WWAN autoswitch. Example:
                 // flag 3 checks both boxes and flag 2 checks only the second.
-                CheckBox_ASwitch1.IsChecked = AS_ImageArrow1.IsEnabled = ((tmpFlag & (int)1) == (int)1);
-                CheckBox_ASwitch2.IsChecked = AS_ImageArrow2.IsEnabled = ((tmpFlag & (int)2) == (int)2);
+                CheckBox_ASwitch1.IsChecked = AS_ImageArrow1.IsEnabled = ((tmpFlag & 1) == 1);
+                CheckBox_ASwitch2.IsChecked = AS_ImageArrow2.IsEnabled = ((tmpFlag & 2) == 2);
                 // Each autoswitch is only editable when both devices it switches between exist in
                 // the profile.
                 CheckBox_ASwitch1.IsEnabled = IsLANExist & IsWLANExist;
@@ -1680,7 +1680,7 @@ namespace cfmain
                 // "office" exists.
                 foreach (ListBoxItem lbi in ListBox.Items)
                 {
-                    if (((string)lbi.Content).ToLower() == (String)stTargetName.ToLower())
+                    if (((string)lbi.Content).ToLower() == stTargetName.ToLower())
                     {
                         PRO_LabelError.Content = ms.LoadString("IDS_PROPAGE_SAMENAME");
                         ListBox.SelectionChanged += new SelectionChangedEventHandler(ListBox_SelectionChanged);
