@@ -39,11 +39,11 @@ namespace cfRFCtrl
 		/// </summary>
 		public void EnableWiFi(int arg)
 		{
-			IntPtr intPtr = IntPtr.Zero;
+			IntPtr hModule = IntPtr.Zero;
 			try
 			{
-				intPtr = RFCtrl.LoadLibrary("FnF8Dll.dll");
-				IntPtr procAddress = RFCtrl.GetProcAddress(intPtr, "EnableWifi");
+				hModule = RFCtrl.LoadLibrary("FnF8Dll.dll");
+				IntPtr procAddress = RFCtrl.GetProcAddress(hModule, "EnableWifi");
 				RFCtrl.EnableWifiDelegate enableWifiDelegate = (RFCtrl.EnableWifiDelegate)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(RFCtrl.EnableWifiDelegate));
 				if (arg == 0)
 				{
@@ -59,7 +59,7 @@ namespace cfRFCtrl
 			}
 			finally
 			{
-				RFCtrl.FreeLibrary(intPtr);
+				RFCtrl.FreeLibrary(hModule);
 			}
 		}
 
@@ -68,11 +68,11 @@ namespace cfRFCtrl
 		/// </summary>
 		public void Enable3G(int arg)
 		{
-			IntPtr intPtr = IntPtr.Zero;
+			IntPtr hModule = IntPtr.Zero;
 			try
 			{
-				intPtr = RFCtrl.LoadLibrary("FnF8Dll.dll");
-				IntPtr procAddress = RFCtrl.GetProcAddress(intPtr, "Enable3G");
+				hModule = RFCtrl.LoadLibrary("FnF8Dll.dll");
+				IntPtr procAddress = RFCtrl.GetProcAddress(hModule, "Enable3G");
 				RFCtrl.EnableWifiDelegate enableWifiDelegate = (RFCtrl.EnableWifiDelegate)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(RFCtrl.EnableWifiDelegate));
 				if (arg == 0)
 				{
@@ -88,7 +88,7 @@ namespace cfRFCtrl
 			}
 			finally
 			{
-				RFCtrl.FreeLibrary(intPtr);
+				RFCtrl.FreeLibrary(hModule);
 			}
 		}
 
@@ -97,11 +97,11 @@ namespace cfRFCtrl
 		/// </summary>
 		public void EnableWiMAX(int arg)
 		{
-			IntPtr intPtr = IntPtr.Zero;
+			IntPtr hModule = IntPtr.Zero;
 			try
 			{
-				intPtr = RFCtrl.LoadLibrary("FnF8Dll.dll");
-				IntPtr procAddress = RFCtrl.GetProcAddress(intPtr, "EnableWimax");
+				hModule = RFCtrl.LoadLibrary("FnF8Dll.dll");
+				IntPtr procAddress = RFCtrl.GetProcAddress(hModule, "EnableWimax");
 				RFCtrl.EnableWifiDelegate enableWifiDelegate = (RFCtrl.EnableWifiDelegate)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(RFCtrl.EnableWifiDelegate));
 				if (arg == 0)
 				{
@@ -117,7 +117,7 @@ namespace cfRFCtrl
 			}
 			finally
 			{
-				RFCtrl.FreeLibrary(intPtr);
+				RFCtrl.FreeLibrary(hModule);
 			}
 		}
 

@@ -80,18 +80,7 @@ namespace cfTcpip
 							foreach (UnicastIPAddressInformation unicastIPAddressInformation in iPProperties.UnicastAddresses)
 							{
 								// Each unicast address adds one address line and one mask line.
-								this.stInfo = string.Concat(new object[]
-								{
-									this.stInfo,
-									nicInfoMuiString.LoadString("IDS_DOCTOR_IPADDRESS"),
-									" ",
-									unicastIPAddressInformation.Address.ToString(),
-									"\n",
-									nicInfoMuiString.LoadString("IDS_DOCTOR_SUBNETADDRESS"),
-									" ",
-									unicastIPAddressInformation.IPv4Mask,
-									"\n"
-								});
+								this.stInfo = this.stInfo + nicInfoMuiString.LoadString("IDS_DOCTOR_IPADDRESS") + " " + unicastIPAddressInformation.Address.ToString() + "\n" + nicInfoMuiString.LoadString("IDS_DOCTOR_SUBNETADDRESS") + " " + unicastIPAddressInformation.IPv4Mask + "\n";
 							}
 							foreach (IPAddress dnsAddress in iPProperties.DnsAddresses)
 							{
@@ -184,18 +173,15 @@ namespace cfTcpip
 		{
 			if (i >= 1000000000000L)
 			{
-				long num = i / 1000000000000L;
-				return num.ToString() + " T";
+				return (i / 1000000000000L).ToString() + " T";
 			}
 			if (i >= 1000000000L)
 			{
-				long num2 = i / 1000000000L;
-				return num2.ToString() + " G";
+				return (i / 1000000000L).ToString() + " G";
 			}
 			if (i >= 1000000L)
 			{
-				long num3 = i / 1000000L;
-				return num3.ToString() + " M";
+				return (i / 1000000L).ToString() + " M";
 			}
 			if (i >= 1000L)
 			{
@@ -213,13 +199,11 @@ namespace cfTcpip
 		{
 			if (i >= 10000000000L)
 			{
-				long num = i / 10000000000L;
-				return num.ToString() + " T";
+				return (i / 10000000000L).ToString() + " T";
 			}
 			if (i >= 10000000L)
 			{
-				long num2 = i / 10000000L;
-				return num2.ToString() + " G";
+				return (i / 10000000L).ToString() + " G";
 			}
 			if (i >= 10000L)
 			{

@@ -1339,7 +1339,7 @@ namespace cfmain {
 					}
 					subkey = null;
 				}catch( Exception exc ){
-					ndsDBGError(1, (int)RETURN.NULL, "dt_pool1_Tick", exc.Message );
+					ndsDBGError((int)RETURN.TRUE, (int)RETURN.NULL, "dt_pool1_Tick", exc.Message );
 				}
 
 				if ( UseSound == 1 ) {
@@ -3496,7 +3496,7 @@ namespace cfmain {
 				try{
 					System.Diagnostics.Process.Start( programfiles + @"\Toshiba\Bluetooth Solvimex Stack\ECCenter1.exe", null );
 				}catch( Exception exc ) {
-					ndsDBGError(0, 0, "obj_MouseDoubleClick", exc.Message);
+					ndsDBGError((int)RETURN.FALSE, (int)RETURN.NULL, "obj_MouseDoubleClick", exc.Message);
 				}
 			}
 
@@ -3806,7 +3806,7 @@ namespace cfmain {
 			}
 			catch (Exception exc)
 			{
-				ndsDBGError(1, (int)RETURN.NULL, "dt_pool1_Tick", exc.Message);
+				ndsDBGError((int)RETURN.TRUE, (int)RETURN.NULL, "dt_pool1_Tick", exc.Message);
 			}
 
 			// A bounce sound plays only on ticks that actually reversed direction.
