@@ -2490,7 +2490,7 @@ namespace cfmain {
 		}
 		#endregion
 
-		#region stpMechs
+		#region stpWiRadar
 		/// <summary>
 		/// STOP and SLEEP end the worker threads, while STOP and MOVE stop the timers. The GPS
 		/// worker is asked to stop and waited for, instead of being aborted like the others.
@@ -3418,7 +3418,7 @@ namespace cfmain {
 		}
 		#endregion
 
-		#region Ellipse2_MouseMove
+		#region Window2_MouseMove
 		/// <summary>
 		/// While dragging, the window moves by the pointer's offset from the press point. The
 		/// offset is logged on every move for the glide speed.
